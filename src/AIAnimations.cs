@@ -97,6 +97,7 @@ public class AIAnimations : MonoBehaviour {
 	}
 	
 	void Start () {
+		InitAnimations();
 	}
 	
 	// Update is called once per frame

@@ -77,14 +77,12 @@ public class CoverScene : SceneManager
 		// middle.
 		TweenPosition UI_UpSprite_TweenPosition = UI_UpSprite.AddComponent<TweenPosition>();
 		UI_UpSprite_TweenPosition.from = UI_UpSprite.transform.localPosition;
-		// The start value is a local position but the end value is built from the world position,
-		// so the result depends on the parent transform.
-		UI_UpSprite_TweenPosition.to = new Vector3(UI_UpSprite.transform.position.x, UI_UpSprite.transform.position.y + Screen.height * 3 / 4, UI_UpSprite.transform.position.z);
+		UI_UpSprite_TweenPosition.to = new Vector3(UI_UpSprite.transform.localPosition.x, UI_UpSprite.transform.localPosition.y + Screen.height * 3 / 4, UI_UpSprite.transform.localPosition.z);
 		UI_UpSprite_TweenPosition.duration = 1.0f;
 		
 		TweenPosition UI_DownSprite_TweenPosition = UI_DownSprite.AddComponent<TweenPosition>();
 		UI_DownSprite_TweenPosition.from = UI_DownSprite.transform.localPosition;
-		UI_DownSprite_TweenPosition.to = new Vector3(UI_DownSprite.transform.position.x, UI_DownSprite.transform.position.y - Screen.height * 3 / 4, UI_DownSprite.transform.position.z);
+		UI_DownSprite_TweenPosition.to = new Vector3(UI_DownSprite.transform.localPosition.x, UI_DownSprite.transform.localPosition.y - Screen.height * 3 / 4, UI_DownSprite.transform.localPosition.z);
 		UI_DownSprite_TweenPosition.duration = 1.0f;
 	
 		UI_BackgroundPanel = GameObject.Find("BackgroundPanel");

@@ -1193,6 +1193,8 @@ public class HuntingScene : SceneManager {
 			tMoney += (int)(e.income * 0.05f * m_Player.ComboCount());
 		}
 		
+		PlayerInfo.Instance().Money += tMoney;
+
 		// Keeps the kill pop-up on screen for 1.5 s. Update slides it back once this runs out.
 		m_KillDisTime = 1.5f;
 		

@@ -1,0 +1,73 @@
+// Stand-in for NGUI's UITweener: moves a value from its start to its end over duration seconds of unscaled time.
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+	public enum Style
+	{
+		Once,
+		Loop,
+		PingPong,
+	}
+
+	public Style style = Style.Once;
+	public float duration = 1f;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
+
+	private float m_Factor;
+	private int m_Direction = 1;
+	private int m_LastFrame = -2;
+	private float m_LastTime;
+
+	public void Play(bool aForward)
+	{
+		m_Direction = aForward ? 1 : -1;
+		enabled = true;
+	}
+
+	public void Reset()
+	{
+		m_Factor = m_Direction > 0 ? 0f : 1f;
+	}
+
+	protected abstract void OnUpdate(float aFactor);
+
+	protected void Update()
+	{
+		// Time.realtimeSinceStartup keeps going while Time.timeScale is 0 (the hunt's menu).
+		float tNow = Time.realtimeSinceStartup;
+		float tDelta = Time.frameCount == m_LastFrame + 1 ? tNow - m_LastTime : Engine.FrameTime;
+		m_LastFrame = Time.frameCount;
+		m_LastTime = tNow;
+
+		m_Factor += m_Direction * (duration > 0f ? tDelta / duration : 1f);
+		bool tFinished = false;
+		if(style == Style.Loop)
+		{
+			m_Factor = Mathf.Repeat(m_Factor, 1f);
+		}
+		else if(style == Style.PingPong)
+		{
+			if(m_Factor > 1f || m_Factor < 0f)
+			{
+				m_Factor = m_Factor > 1f ? 2f - m_Factor : -m_Factor;
+				m_Direction = -m_Direction;
+			}
+		}
+		else if(m_Direction > 0 ? m_Factor >= 1f : m_Factor <= 0f)
+		{
+			m_Factor = m_Direction > 0 ? 1f : 0f;
+			tFinished = true;
+		}
+		m_Factor = Mathf.Clamp01(m_Factor);
+		OnUpdate(m_Factor);
+
+		if(tFinished)
+		{
+			enabled = false;
+			if(eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+				eventReceiver.SendMessage(callWhenFinished, this);
+		}
+	}
+}
