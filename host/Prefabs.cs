@@ -94,15 +94,15 @@ public static class Prefabs
 		tAnims.dieAnimationClip = tClips[5];
 		tPrey.AddComponent<Rigidbody>().isKinematic = true;
 
-		Box(Part("Head", tPrey, "Head", Vector3.zero), new Vector3(0f, 3f, 2.5f), Vector3.one);
-		Box(Part("Neck", tPrey, "Neck", Vector3.zero), new Vector3(0f, 2.8f, 1.8f), Vector3.one * 0.6f);
-		Box(Part("Body", tPrey, "Body", Vector3.zero), new Vector3(0f, 2f, 0f), new Vector3(2f, 2f, 3.2f));
-		Box(Part("Vital", tPrey, "Vital", Vector3.zero), new Vector3(0f, 2f, 1.7f), new Vector3(0.8f, 0.8f, 0.2f));
-		Box(Part("Leg", tPrey, "Leg", Vector3.zero), new Vector3(0f, 0.5f, 0f), new Vector3(1.6f, 1f, 2f));
-		Box(Part("Tail", tPrey, "Tail", Vector3.zero), new Vector3(0f, 2f, -2.6f), new Vector3(0.6f, 0.6f, 2f));
+		Box(Part("Head", tPrey, "Head", new Vector3(0f, 3f, 2.5f)), Vector3.zero, Vector3.one);
+		Box(Part("Neck", tPrey, "Neck", new Vector3(0f, 2.8f, 1.8f)), Vector3.zero, Vector3.one * 0.6f);
+		Box(Part("Body", tPrey, "Body", new Vector3(0f, 2f, 0f)), Vector3.zero, new Vector3(2f, 2f, 3.2f));
+		Box(Part("Vital", tPrey, "Vital", new Vector3(0f, 2f, 1.7f)), Vector3.zero, new Vector3(0.8f, 0.8f, 0.2f));
+		Box(Part("Leg", tPrey, "Leg", new Vector3(0f, 0.5f, 0f)), Vector3.zero, new Vector3(1.6f, 1f, 2f));
+		Box(Part("Tail", tPrey, "Tail", new Vector3(0f, 2f, -2.6f)), Vector3.zero, new Vector3(0.6f, 0.6f, 2f));
 		if(tSpecies == "Allosaurus")
 		{
-			Box(Part("Arm", tPrey, "Arm", Vector3.zero), new Vector3(0f, 1.6f, 1.6f), new Vector3(1.6f, 0.4f, 0.2f));
+			Box(Part("Arm", tPrey, "Arm", new Vector3(0f, 1.6f, 1.6f)), Vector3.zero, new Vector3(1.6f, 0.4f, 0.2f));
 		}
 		if(tAdult)
 		{

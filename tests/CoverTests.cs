@@ -3,6 +3,39 @@ using Xunit;
 
 public class CoverTests
 {
+	static float Y(string aName, bool aScale = false)
+	{
+		Transform t = Play.Find(aName).transform;
+		return aScale ? t.localScale.y : t.localPosition.y;
+	}
+
+	[Fact]
+	public void MenuLayoutByWidthBandAndTitleByLanguage()
+	{
+		new Play();
+		Assert.Equal(new float[]{ -55f, -165f, -275f, 90f, 85f }, new float[]{ Y("StartButton"), Y("HelpButton"), Y("AboutButton"), Y("UpAd", true), Y("DownAd", true) });
+		Assert.Equal("TitleEn", Play.Sprite("Title"));
+		Assert.Null(Play.Find("HelpPanel"));
+		Assert.Null(Play.Find("AboutPanel"));
+		new Play(null, 800, 480, SystemLanguage.Chinese);
+		Assert.Equal(new float[]{ -32f, -97f, -162f, 40f, 40f, 220f }, new float[]{ Y("StartButton"), Y("HelpButton"), Y("AboutButton"), Y("UpAd", true), Y("DownAd", true), Y("UpAd") });
+		Assert.Equal("TitleCn", Play.Sprite("Title"));
+	}
+
+	[Fact]
+	public void CoverHalvesSlideThreeQuartersOfTheHeight()
+	{
+		new Play("wait 1.1", 800, 480);
+		Assert.Equal(480f, Y("UpSprite"), 2);
+		Assert.Equal(-480f, Y("DownSprite"), 2);
+	}
+
+	[Fact]
+	public void StartLoadsTheMap()
+	{
+		Assert.Equal(2, new Play("click StartButton").Game.Level);
+	}
+
 	[Fact]
 	public void HelpPagesLessonZeroAndReturnsToTheMenu()
 	{
@@ -14,5 +47,24 @@ public class CoverTests
 		}
 		Assert.NotNull(Play.Find("StartButton"));
 		Assert.Null(Play.Find("HelpPanel"));
+	}
+
+	[Fact]
+	public void AboutReturnAndEscapeBackToTheMenuThenQuit()
+	{
+		Play tPlay = new Play("click AboutButton");
+		Assert.NotNull(Play.Find("AboutContent"));
+		Assert.Null(Play.Find("StartButton"));
+		foreach(string tOpen in new string[]{ "click AboutReturn", "click AboutButton\nkey Escape", "click HelpButton\nkey Escape" })
+		{
+			tPlay.Do(tOpen);
+			Assert.NotNull(Play.Find("StartButton"));
+			Assert.Null(Play.Find("AboutPanel"));
+			Assert.Null(Play.Find("HelpPanel"));
+			Assert.False(tPlay.Game.Quit);
+		}
+		tPlay.Do("key Escape");
+		Assert.True(tPlay.Game.Quit);
+		Assert.Contains("quit", tPlay.Out.ToString());
 	}
 }

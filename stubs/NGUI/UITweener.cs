@@ -17,8 +17,6 @@ public abstract class UITweener : MonoBehaviour
 
 	private float m_Factor;
 	private int m_Direction = 1;
-	private int m_LastFrame = -2;
-	private float m_LastTime;
 
 	public void Play(bool aForward)
 	{
@@ -35,13 +33,8 @@ public abstract class UITweener : MonoBehaviour
 
 	protected void Update()
 	{
-		// Time.realtimeSinceStartup keeps going while Time.timeScale is 0 (the hunt's menu).
-		float tNow = Time.realtimeSinceStartup;
-		float tDelta = Time.frameCount == m_LastFrame + 1 ? tNow - m_LastTime : Engine.FrameTime;
-		m_LastFrame = Time.frameCount;
-		m_LastTime = tNow;
-
-		m_Factor += m_Direction * (duration > 0f ? tDelta / duration : 1f);
+		// Unscaled frame time: tweens keep going while Time.timeScale is 0 (the hunt's menu).
+		m_Factor += m_Direction * (duration > 0f ? Engine.FrameTime / duration : 1f);
 		bool tFinished = false;
 		if(style == Style.Loop)
 		{

@@ -153,7 +153,7 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static string s_Path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Hunting", "PlayerPrefs.txt");
+		static string s_Path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "Hunting", "PlayerPrefs.txt");
 		static Dictionary<string, string> s_Values;
 
 		// driver: the file that keeps the values.

@@ -136,7 +136,6 @@ namespace UnityEngine
 		public static void RunFrame()
 		{
 			Time.frameCount++;
-			Time.realtimeSinceStartup += FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			List<MonoBehaviour> live = new List<MonoBehaviour>();
