@@ -6,8 +6,6 @@ public abstract class UITweener : MonoBehaviour
 	public enum Style
 	{
 		Once,
-		Loop,
-		PingPong,
 	}
 
 	public Style style = Style.Once;
@@ -34,29 +32,10 @@ public abstract class UITweener : MonoBehaviour
 	protected void Update()
 	{
 		// Unscaled frame time: tweens keep going while Time.timeScale is 0 (the hunt's menu).
-		m_Factor += m_Direction * (duration > 0f ? Engine.FrameTime / duration : 1f);
-		bool tFinished = false;
-		if(style == Style.Loop)
-		{
-			m_Factor = Mathf.Repeat(m_Factor, 1f);
-		}
-		else if(style == Style.PingPong)
-		{
-			if(m_Factor > 1f || m_Factor < 0f)
-			{
-				m_Factor = m_Factor > 1f ? 2f - m_Factor : -m_Factor;
-				m_Direction = -m_Direction;
-			}
-		}
-		else if(m_Direction > 0 ? m_Factor >= 1f : m_Factor <= 0f)
-		{
-			m_Factor = m_Direction > 0 ? 1f : 0f;
-			tFinished = true;
-		}
-		m_Factor = Mathf.Clamp01(m_Factor);
+		m_Factor = Mathf.Clamp01(m_Factor + m_Direction * (duration > 0f ? Engine.FrameTime / duration : 1f));
 		OnUpdate(m_Factor);
 
-		if(tFinished)
+		if(m_Factor == (m_Direction > 0 ? 1f : 0f))
 		{
 			enabled = false;
 			if(eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))

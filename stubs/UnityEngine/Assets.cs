@@ -18,19 +18,17 @@ namespace UnityEngine
 	{
 		public LightType type = LightType.Point;
 		public Color color = Color.white;
-		public float intensity = 1f;
 	}
 
 	public class AudioClip : Object
 	{
-		public float length;
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool loop, playOnAwake = true;
-		public float minDistance = 1f, maxDistance = 500f, dopplerLevel = 1f, pitch = 1f, volume = 1f;
+		public float minDistance = 1f, maxDistance = 500f, dopplerLevel = 1f, pitch = 1f;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = clip != null; }
@@ -49,7 +47,6 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length = 1f;
 	}
 
 	public class AnimationState
@@ -58,18 +55,15 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public WrapMode wrapMode;
 		public int layer;
-		public float speed = 1f, weight, time;
 		public bool enabled;
 	}
 
 	public class Animation : Behaviour
 	{
 		public WrapMode wrapMode;
-		public AnimationClip clip;
 		List<AnimationState> m_States = new List<AnimationState>();
 
 		public AnimationState this[string name] { get { return m_States.Find(s => s.name == name); } }
-		public bool isPlaying { get { return m_States.Exists(s => s.enabled); } }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -92,7 +86,6 @@ namespace UnityEngine
 				if (o.layer == s.layer && o != s)
 					Stop(o.name);
 			s.enabled = true;
-			s.weight = 1f;
 			return true;
 		}
 
@@ -102,10 +95,7 @@ namespace UnityEngine
 		{
 			AnimationState s = this[name];
 			if (s != null)
-			{
 				s.enabled = false;
-				s.weight = s.time = 0f;
-			}
 		}
 
 		public void Stop()
@@ -130,13 +120,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public int width, height;
-
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Material : Object
@@ -148,7 +132,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material material = new Material();
-		public bool enabled = true;
 	}
 
 	public static class PlayerPrefs
@@ -193,13 +176,9 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static int GetInt(string key, int defaultValue = 0) { string v = Get(key); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float defaultValue = 0f) { string v = Get(key); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Values[key] = value.Replace('\n', ' '); }
 
 		public static void Save()

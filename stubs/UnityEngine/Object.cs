@@ -76,8 +76,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; private set; }
-		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy { get { return m_ActiveSelf && (transform.m_Parent == null || transform.m_Parent.gameObject.activeInHierarchy); } }
 
 		public bool active
@@ -161,7 +159,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 	}
 
 	public class Component : Object
@@ -171,20 +168,15 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public bool CompareTag(string aTag) { return m_GameObject.tag == aTag; }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : class { return m_GameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return m_GameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
 
 		public Light light { get { return m_GameObject.light; } }
 		public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public AudioSource audio { get { return m_GameObject.audio; } }
 		public Animation animation { get { return m_GameObject.animation; } }
-		public Collider collider { get { return m_GameObject.collider; } }
 
 		// Called on an Instantiate copy so that it owns its own state.
 		internal virtual void OnCloned() { }

@@ -51,23 +51,19 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public bool useGravity = true;
-		public float mass = 1f;
 
-		public void AddForce(Vector3 force) { velocity += force / mass; }
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
+		// A unit mass: the force changes the velocity, by which the engine moves the body each frame.
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { velocity += force; }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
 			bool found = false;

@@ -22,7 +22,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Time
@@ -36,11 +35,7 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Backspace = 8,
-		Return = 13,
 		Escape = 27,
-		Space = 32,
-		Menu = 319,
 	}
 
 	public static class Input
@@ -49,7 +44,6 @@ namespace UnityEngine
 		static Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
 		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_Keys.Contains(key); }
 
 		public static float GetAxis(string axisName)
@@ -75,14 +69,8 @@ namespace UnityEngine
 	{
 		Chinese,
 		English,
-		French,
-		German,
-		Japanese,
-		Korean,
-		Spanish,
 		ChineseSimplified,
 		ChineseTraditional,
-		Unknown,
 	}
 
 	public static class Application

@@ -51,21 +51,12 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -89,27 +80,12 @@ namespace UnityEngine
 				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
 
-		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-
-		public Transform Find(string name)
+		public Transform FindChild(string name)
 		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform found = null;
-				foreach (Transform c in t.m_Children)
-					if (c.gameObject.name == part && !c.m_Destroyed)
-					{
-						found = c;
-						break;
-					}
-				if (found == null)
-					return null;
-				t = found;
-			}
-			return t;
+			foreach (Transform c in m_Children)
+				if (c.gameObject.name == name && !c.m_Destroyed)
+					return c;
+			return null;
 		}
-
-		public Transform FindChild(string name) { return Find(name); }
 	}
 }
