@@ -17,6 +17,7 @@ public static class CoverLevel
 
 		Parts.Node("BackgroundPanel", tCamera);
 		GameObject tAnimation = Parts.Node("AnimationPanel", tCamera);
+		tAnimation.transform.localPosition = new Vector3(0f, 0f, 1f);
 		Parts.Sprite("UpSprite", tAnimation, "CoverUp");
 		Parts.Sprite("DownSprite", tAnimation, "CoverDown");
 		GameObject tForeground = Parts.Node("ForegroundPanel", tCamera);

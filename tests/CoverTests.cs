@@ -26,8 +26,8 @@ public class CoverTests
 	public void CoverHalvesSlideThreeQuartersOfTheHeight()
 	{
 		new Play("wait 1.1", 800, 480);
-		Assert.Equal(480f, Y("UpSprite"), 2);
-		Assert.Equal(-480f, Y("DownSprite"), 2);
+		Assert.Equal(new Vector3(0f, 480f, 0f), Play.Find("UpSprite").transform.localPosition);
+		Assert.Equal(new Vector3(0f, -480f, 0f), Play.Find("DownSprite").transform.localPosition);
 	}
 
 	[Fact]
