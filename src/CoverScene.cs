@@ -34,6 +34,7 @@ public class CoverScene : SceneManager
 	private GameObject UI_DownSprite;
 	private GameObject UI_UpAd;		// 上底部广告
 	private GameObject UI_DownAd;	// 下底部公告
+	private Vector3 m_AboutContentScale;	// the about content's scale in the scene
 	
 	public GameObject UI_Camera;
 	
@@ -75,15 +76,27 @@ public class CoverScene : SceneManager
 		// The two cover halves slide apart for a second. Each moves three quarters of the screen
 		// height, which is enough to clear the screen from a centre a quarter height off the
 		// middle.
-		TweenPosition UI_UpSprite_TweenPosition = UI_UpSprite.AddComponent<TweenPosition>();
+		TweenPosition UI_UpSprite_TweenPosition = UI_UpSprite.GetComponent<TweenPosition>();
+		if(UI_UpSprite_TweenPosition == null)
+		{
+			UI_UpSprite_TweenPosition = UI_UpSprite.AddComponent<TweenPosition>();
+		}
 		UI_UpSprite_TweenPosition.from = UI_UpSprite.transform.localPosition;
 		UI_UpSprite_TweenPosition.to = new Vector3(UI_UpSprite.transform.localPosition.x, UI_UpSprite.transform.localPosition.y + Screen.height * 3 / 4, UI_UpSprite.transform.localPosition.z);
 		UI_UpSprite_TweenPosition.duration = 1.0f;
+		UI_UpSprite_TweenPosition.Reset();
+		UI_UpSprite_TweenPosition.Play(true);
 		
-		TweenPosition UI_DownSprite_TweenPosition = UI_DownSprite.AddComponent<TweenPosition>();
+		TweenPosition UI_DownSprite_TweenPosition = UI_DownSprite.GetComponent<TweenPosition>();
+		if(UI_DownSprite_TweenPosition == null)
+		{
+			UI_DownSprite_TweenPosition = UI_DownSprite.AddComponent<TweenPosition>();
+		}
 		UI_DownSprite_TweenPosition.from = UI_DownSprite.transform.localPosition;
 		UI_DownSprite_TweenPosition.to = new Vector3(UI_DownSprite.transform.localPosition.x, UI_DownSprite.transform.localPosition.y - Screen.height * 3 / 4, UI_DownSprite.transform.localPosition.z);
 		UI_DownSprite_TweenPosition.duration = 1.0f;
+		UI_DownSprite_TweenPosition.Reset();
+		UI_DownSprite_TweenPosition.Play(true);
 	
 		UI_BackgroundPanel = GameObject.Find("BackgroundPanel");
 		UI_ForegroundPanel = GameObject.Find("ForegroundPanel");
@@ -207,9 +220,13 @@ public class CoverScene : SceneManager
 			UI_ExitButton.transform.localPosition = new Vector3(Screen.width * 4 / 10, -Screen.height * 2 / 6, UI_ExitButton.transform.localPosition.z);
 		}
 		
-		// The about-content scale is multiplied rather than set. Running InitUI again would shrink
-		// it a second time.
-		UI_AboutContent.transform.localScale = new Vector3(UI_AboutContent.transform.localScale.x * f_aboutScale, UI_AboutContent.transform.localScale.y * f_aboutScale, 1);
+		// The about content is scaled from its size in the scene, kept the first time, so running
+		// InitUI again gives the same size.
+		if(m_AboutContentScale == Vector3.zero)
+		{
+			m_AboutContentScale = UI_AboutContent.transform.localScale;
+		}
+		UI_AboutContent.transform.localScale = new Vector3(m_AboutContentScale.x * f_aboutScale, m_AboutContentScale.y * f_aboutScale, 1);
 		
 		UI_AboutReturn.transform.localScale = new Vector3(f_buttonScale, f_buttonScale, 1);
 		UI_AboutReturn.transform.localPosition = new Vector3(Screen.width * 4 / 10, -Screen.height * 2 / 6, UI_AboutReturn.transform.localPosition.z);
@@ -352,7 +369,7 @@ public class CoverScene : SceneManager
 	
 	public void PlayCG()
 	{
-		// The movie plays first and cover setup follows, which rebuilds the tweens and the layout.
+		// The movie plays first and cover setup follows, which replays the slide and redoes the layout.
 		Handheld.PlayFullScreenMovie("splash.m4v", Color.black, FullScreenMovieControlMode.CancelOnInput);
 		CoverStart();
 	}

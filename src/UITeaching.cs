@@ -221,7 +221,7 @@ public class UITeaching : MonoBehaviour
 		UI_TeachNextButton.transform.localPosition = new Vector3(Screen.width * 3.3f/8, - Screen.height * 3/8, UI_TeachNextButton.transform.localPosition.z);
 		
 		UI_TeachSkipButton.transform.localScale = new Vector3(view_scale,view_scale,1f);
-		UI_TeachSkipButton.transform.localPosition = new Vector3(Screen.width * 3.1f/8, - Screen.height * 0.5f/8, UI_TeachNextButton.transform.localPosition.z);
+		UI_TeachSkipButton.transform.localPosition = new Vector3(Screen.width * 3.1f/8, - Screen.height * 0.5f/8, UI_TeachSkipButton.transform.localPosition.z);
 	}
 	
 	/// <summary>

@@ -25,9 +25,19 @@ public class CoverTests
 	[Fact]
 	public void CoverHalvesSlideThreeQuartersOfTheHeight()
 	{
-		new Play("wait 1.1", 800, 480);
+		Play tPlay = new Play("wait 1.1", 800, 480);
 		Assert.Equal(new Vector3(0f, 480f, 0f), Play.Find("UpSprite").transform.localPosition);
 		Assert.Equal(new Vector3(0f, -480f, 0f), Play.Find("DownSprite").transform.localPosition);
+
+		// After the movie the halves close and slide again, and the about content keeps its size.
+		CoverScene tScene = Play.Find("CoverScene").GetComponent<CoverScene>();
+		Vector3 tAboutScale = tScene.UI_AboutContent.transform.localScale;
+		tScene.PlayCG();
+		tPlay.Do("wait 0.5");
+		Assert.InRange(Play.Find("UpSprite").transform.localPosition.y, 121f, 479f);
+		tPlay.Do("wait 0.6");
+		Assert.Equal(new Vector3(0f, -480f, 0f), Play.Find("DownSprite").transform.localPosition);
+		Assert.Equal(tAboutScale, tScene.UI_AboutContent.transform.localScale);
 	}
 
 	[Fact]
