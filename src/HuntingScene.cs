@@ -53,7 +53,7 @@ public class HuntingScene : SceneManager {
 																		 "pos 520 5.5 655.1"}
 														   };
 
-	public static string[][] ResFeelPos = new string[][]{new string[]{"pos 381.75 1.0 44.5",
+	public static string[][] ResFleePos = new string[][]{new string[]{"pos 381.75 1.0 44.5",
 																	  "pos 906.1 3.5 920.0"},
 														 new string[]{"pos 1073.76 4.0 915.33",
 																	  "pos 621.11 32.0 1455.32"},
@@ -132,7 +132,7 @@ public class HuntingScene : SceneManager {
 													  205.0f,
 													  240.0f};
 
-	public float ScenTime {
+	public float SceneTime {
 		get {
 			return m_SceneTime;
 		}
@@ -180,7 +180,7 @@ public class HuntingScene : SceneManager {
 	GameObject m_DirectLight;
 
 	GameObject[] m_Cluster;
-	GameObject[] m_Feel;
+	GameObject[] m_Flee;
 	GameObject[] m_Spawn;
 
 	GameObject[] m_DragonPrefab;
@@ -195,7 +195,7 @@ public class HuntingScene : SceneManager {
 	float m_ComboDisTime;
 
 	float m_SpawnTime;
-	int m_SpawnCoutn;
+	int m_SpawnCount;
 
 	GameObject UI_Clip;
 
@@ -815,15 +815,15 @@ public class HuntingScene : SceneManager {
 		
 		yield return 1;
 		
-		m_Feel = new GameObject[ResFeelPos[m_Level].Length];
-		for(int i = 0; i < ResFeelPos[m_Level].Length; i++)
+		m_Flee = new GameObject[ResFleePos[m_Level].Length];
+		for(int i = 0; i < ResFleePos[m_Level].Length; i++)
 		{
-			string tFeelPos = ResFeelPos[m_Level][i];
-			string[] tTPPos = tFeelPos.Split(new char[0], System.StringSplitOptions.RemoveEmptyEntries);
-			GameObject tFP = new GameObject("FeelPoint");
+			string tFleePos = ResFleePos[m_Level][i];
+			string[] tTPPos = tFleePos.Split(new char[0], System.StringSplitOptions.RemoveEmptyEntries);
+			GameObject tFP = new GameObject("FleePoint");
 			tFP.transform.position = vp_ComponentPreset.ArgsToVector3(tTPPos);
 			
-			m_Feel[i] = tFP;
+			m_Flee[i] = tFP;
 		}
 
 		m_LoadProgress = 0.01f;
@@ -836,10 +836,10 @@ public class HuntingScene : SceneManager {
 		{
 			string tSpawnPos = ResSpawnPos[m_Level][i];
 			string[] tTPPos = tSpawnPos.Split(new char[0], System.StringSplitOptions.RemoveEmptyEntries);
-			GameObject tFP = new GameObject("SpawnPoint");
-			tFP.transform.position = vp_ComponentPreset.ArgsToVector3(tTPPos);
+			GameObject tSP = new GameObject("SpawnPoint");
+			tSP.transform.position = vp_ComponentPreset.ArgsToVector3(tTPPos);
 			
-			m_Spawn[i] = tFP;
+			m_Spawn[i] = tSP;
 		}
 
 		m_LoadProgress = 0.01f;
@@ -882,7 +882,7 @@ public class HuntingScene : SceneManager {
 			tDragon.transform.Rotate(new Vector3(0, UnityEngine.Random.Range(-180, 180), 0));
 			tDragon.rigidbody.velocity = Vector3.zero;
 
-			tDragon.GetComponent<AIController>().FleeTargetPoint = m_Feel[UnityEngine.Random.Range(0, m_Feel.Length)].transform;
+			tDragon.GetComponent<AIController>().FleeTargetPoint = m_Flee[UnityEngine.Random.Range(0, m_Flee.Length)].transform;
 			tDragon.GetComponent<AIController>().SetAI(AIController.AIMoveType.range, null);
 			
 			m_Dragon.Add(tDragon);
@@ -937,13 +937,13 @@ public class HuntingScene : SceneManager {
 
 		// The timer is set only now. Update skips everything while the state is 0, which also
 		// keeps m_Player, still null during loading, from being touched.
-		ScenTime = SceneBaseTime[m_Level];
+		SceneTime = SceneBaseTime[m_Level];
 	
 		// Holding item 1 extends the hunt by 30 s at load. Bag item 0 gives the same 30 s when
 		// used mid-hunt.
 		if(PlayerInfo.Instance().GetItemCount(1) > 0)
 		{
-			ScenTime += 30f;
+			SceneTime += 30f;
 		}
 
 
@@ -951,7 +951,7 @@ public class HuntingScene : SceneManager {
         yield return 1;
 		
 		// Up to this count plus one creatures can be alive before periodic spawning pauses.
-		m_SpawnCoutn = 4;
+		m_SpawnCount = 4;
 
 		SetState(1);
 		#endregion
@@ -1085,11 +1085,11 @@ public class HuntingScene : SceneManager {
 			m_SceneTime -= Time.deltaTime;
 
 			UI_Money.GetComponentInChildren<UILabel>().text = PlayerInfo.Instance().Money.ToString();
-			if(ScenTime > 30f)
+			if(SceneTime > 30f)
 			{
 				UI_Time.GetComponentInChildren<UILabel>().color = Color.green;
 			}
-			else if(ScenTime > 10f)
+			else if(SceneTime > 10f)
 			{
 				UI_Time.GetComponentInChildren<UILabel>().color = Color.yellow;
 			}
@@ -1097,7 +1097,7 @@ public class HuntingScene : SceneManager {
 			{
 				UI_Time.GetComponentInChildren<UILabel>().color = Color.red;
 			}
-			UI_Time.GetComponentInChildren<UILabel>().text = ScenTime.ToString("0.0") + "s";
+			UI_Time.GetComponentInChildren<UILabel>().text = SceneTime.ToString("0.0") + "s";
 			
 			UpdateDragon();
 			
@@ -1141,10 +1141,10 @@ public class HuntingScene : SceneManager {
 			}
 		}
 		
-		// Spawning continues while the count is at or below m_SpawnCoutn, so up to m_SpawnCoutn +
+		// Spawning continues while the count is at or below m_SpawnCount, so up to m_SpawnCount +
 		// 1 creatures can be alive. m_SpawnTime starts at 0, so the first refill happens on the
 		// first frame it is allowed.
-		if(m_Dragon.Count <= m_SpawnCoutn)
+		if(m_Dragon.Count <= m_SpawnCount)
 		{
 			m_SpawnTime -= Time.deltaTime;
 			
@@ -1164,7 +1164,7 @@ public class HuntingScene : SceneManager {
 				tDragon.transform.Rotate(new Vector3(0, UnityEngine.Random.Range(-180, 180), 0));
 				tDragon.rigidbody.velocity = Vector3.zero;
 				
-				tDragon.GetComponent<AIController>().FleeTargetPoint = m_Feel[UnityEngine.Random.Range(0, m_Feel.Length)].transform;
+				tDragon.GetComponent<AIController>().FleeTargetPoint = m_Flee[UnityEngine.Random.Range(0, m_Flee.Length)].transform;
 				
 				int tClust = UnityEngine.Random.Range(0, m_Cluster.Length);
 				tDragon.GetComponent<AIController>().SetAI(AIController.AIMoveType.way_range, m_Cluster[tClust].transform);

@@ -64,7 +64,7 @@ public class HuntTests
 		Assert.NotNull(Play.Find("TrainingOrnament(Clone)"));
 		Assert.Equal(new Vector3(404.26f, 13.3f, 450f), Me.transform.position);
 		Assert.Equal(1, Count("ClusterPoint"));
-		Assert.Equal(2, Count("FeelPoint"));
+		Assert.Equal(2, Count("FleePoint"));
 		Assert.Equal(1, Count("SpawnPoint"));
 		tPlay.Do("wait 2");
 		Assert.Equal(UITeaching.TeachingInfoEn[4][0].Substring(1), Play.Text("TeachInfoLab"));
@@ -271,7 +271,7 @@ public class HuntTests
 			float tLast = -1f;
 			for(float t = 0f; Play.Find("ResultPanel") == null; t += 0.05f)
 			{
-				float s = tScene.ScenTime;
+				float s = tScene.SceneTime;
 				Assert.Equal(s > 30f ? Color.green : s > 10f ? Color.yellow : Color.red, Play.Find("TimeLab").GetComponent<UILabel>().color);
 				tPlay.Do("wait 0.05");
 				if(tScene.m_Dragon.Count > n && tLast >= 0f) tGaps.Add(t - tLast);
