@@ -354,8 +354,8 @@ public class CoverScene : SceneManager
 		else if(aCommand == MUIMessage.UICommand.UI_COMMAND_COVER_HELP_NEXT)
 		{
 			// When Next returns false, the tutorial drops back to the menu.
-			bool b_end = UI_HelpPanel.GetComponentInChildren<UITeaching>().Next();
-			if(!b_end)
+			bool b_next = UI_HelpPanel.GetComponentInChildren<UITeaching>().Next();
+			if(!b_next)
 			{
 				SetState(SCENE_COVER_MENU);
 			}

@@ -442,12 +442,12 @@ public class HuntingScene : SceneManager {
 		UI_AimDis.transform.localScale = new Vector3(32f * tStableButtonRatio, 32f * tStableButtonRatio, 1f);
 		UI_AimDis.transform.localPosition = new Vector3(0f, -Screen.height * 1.5f / 4f, UI_AimDis.transform.localPosition.z);
 
-		Transform tBagports = UI_BagPanel.transform.FindChild("Window");
+		Transform tBagWindow = UI_BagPanel.transform.FindChild("Window");
 
-		Transform tBackground = tBagports.FindChild("BagBackground");
-		Transform tBackButton = tBagports.FindChild("CloseBagButton");
-		Transform tUseButton = tBagports.FindChild("UseItemButton");
-		Transform tInfo = tBagports.FindChild("BagItemInfo");
+		Transform tBackground = tBagWindow.FindChild("BagBackground");
+		Transform tBackButton = tBagWindow.FindChild("CloseBagButton");
+		Transform tUseButton = tBagWindow.FindChild("UseItemButton");
+		Transform tInfo = tBagWindow.FindChild("BagItemInfo");
 
 		// The bag scales multiply the values already set in the scene. Running InitUI a second
 		// time would compound them.
@@ -989,12 +989,12 @@ public class HuntingScene : SceneManager {
 		if(m_Player.isAim())
 		{
 			// A negative distance means nothing is under the reticle, which is shown as "-- m".
-			float tClipPos = m_Player.MyCamera.CurrentDistance();
+			float tDistance = m_Player.MyCamera.CurrentDistance();
 			if(UI_AimDis.active)
 			{
-				if(tClipPos >= 0f)
+				if(tDistance >= 0f)
 				{
-					UI_AimDis.GetComponent<UILabel>().text = tClipPos.ToString("0.0") + " m";
+					UI_AimDis.GetComponent<UILabel>().text = tDistance.ToString("0.0") + " m";
 				}
 				else
 				{

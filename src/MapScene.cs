@@ -188,7 +188,7 @@ public class MapScene : SceneManager
 
 	void InitShopUI(){
 		int AdHeight = 20;
-		int AdWidth = 20;
+		int DownAdHeight = 20;
 		int ButtonSize = 55;
 		int PanelWidth = 240;
 		int PanelHeight = 200;
@@ -202,7 +202,7 @@ public class MapScene : SceneManager
 		//広告の大きさとボタンの大きさの計算
 		if(Screen.width >= 800 && Screen.width < 960){
 			AdHeight = 40;
-			AdWidth = 40;
+			DownAdHeight = 40;
 			PlayerInfoScale = 0.8f;
 			TabScale = 0.7f;
 			ItemListScale = 0.8f;
@@ -213,7 +213,7 @@ public class MapScene : SceneManager
 		}
 		else if(Screen.width >= 960 && Screen.width < 1024){
 			AdHeight = 60;
-			AdWidth = 60;
+			DownAdHeight = 60;
 			PlayerInfoScale = 1.0f;
 			TabScale = 1.0f;
 			ItemListScale = 1.0f;
@@ -227,7 +227,7 @@ public class MapScene : SceneManager
 		}
 		else if(Screen.width >= 1024 && Screen.width < 1280){
 			AdHeight = 65;
-			AdWidth = 65;
+			DownAdHeight = 65;
 			PlayerInfoScale = 1.0f;
 			TabScale = 1.0f;
 			ItemListScale = 1.0f;
@@ -249,7 +249,7 @@ public class MapScene : SceneManager
 		}
 		else if(Screen.width >= 1280 && Screen.width < 2048){
 			AdHeight = 90;
-			AdWidth = 90;
+			DownAdHeight = 90;
 			PlayerInfoScale = 1.2f;
 			TabScale = 1.2f;
 			ItemListScale = 1.2f;
@@ -260,7 +260,7 @@ public class MapScene : SceneManager
 		}
 		else if(Screen.width >= 2048){
 			AdHeight = 130;
-			AdWidth = 130;
+			DownAdHeight = 130;
 			PlayerInfoScale = 2.0f;
 			TabScale = 2.0f;
 			ItemListScale = 2.0f;
@@ -283,8 +283,8 @@ public class MapScene : SceneManager
 		
 		UI_UpAd.transform.localScale = new Vector3(Screen.width, AdHeight, 1.0f);
 		UI_UpAd.transform.localPosition = new Vector3(0.0f,Screen.height / 2 - AdHeight/2,UI_UpAd.transform.localPosition.z);
-		UI_DownAd.transform.localScale = new Vector3(Screen.width, AdWidth, 1.0f);
-		UI_DownAd.transform.localPosition = new Vector3(0.0f, -Screen.height / 2 + AdWidth/2, UI_UpAd.transform.localPosition.z);
+		UI_DownAd.transform.localScale = new Vector3(Screen.width, DownAdHeight, 1.0f);
+		UI_DownAd.transform.localPosition = new Vector3(0.0f, -Screen.height / 2 + DownAdHeight/2, UI_UpAd.transform.localPosition.z);
 		
 		UI_ItemListBackground.transform.localScale = new Vector3(ItemListScale, ItemListScale + AreaPanelAdd, 1.0f);
 		UI_ItemListBackground.transform.localPosition = new Vector3(Screen.width / ItemListXPos ,0.0f, UI_ItemListBackground.transform.localPosition.z);

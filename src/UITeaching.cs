@@ -333,15 +333,15 @@ public class UITeaching : MonoBehaviour
 		// is shown whole, and the portrait stays unchanged.
 		string info = aText.Remove(0,1);
 		
-		UISprite infol = m_Head.GetComponent<UISprite>();
+		UISprite head = m_Head.GetComponent<UISprite>();
 		if(aText.StartsWith("0"))
 		{
-			infol.spriteName = "HeadIcon0";
+			head.spriteName = "HeadIcon0";
 			m_Info.GetComponent<UILabel>().text = info;
 		}
 		else if(aText.StartsWith("1"))
 		{
-			infol.spriteName = "HeadIcon1";
+			head.spriteName = "HeadIcon1";
 			m_Info.GetComponent<UILabel>().text = info;
 		}
 		else

@@ -120,55 +120,55 @@ public class vp_Bullet : MonoBehaviour
 					clone.transform.localScale = new Vector3(1f,1f,1f);
 				}
 				
-				float force = 0.1f;
+				float multiplier = 0.1f;
 				
 				// Damage is Damager times this part multiplier, e.g. 100 on "Vital" deals 200, a
 				// Triceratops head 105, and an untagged collider 10.
 				if(hit.collider.tag == "Vital")
-					force = 2f;
+					multiplier = 2f;
 				else if(hit.collider.tag == "Head")
 				{
 					// Adult (_Ad) variants share their species' multipliers.
 					if(ai.m_type == AIController.PreyType.Stegosaurus || ai.m_type == AIController.PreyType.Stegosaurus_Ad)
-						force = 1.5f;
+						multiplier = 1.5f;
 					else if(ai.m_type == AIController.PreyType.Triceratops || ai.m_type == AIController.PreyType.Triceratops_Ad)
-						force = 1.05f;
+						multiplier = 1.05f;
 					else if(ai.m_type == AIController.PreyType.Special || ai.m_type == AIController.PreyType.Special_Ad)
-						force = 1.1f;				
+						multiplier = 1.1f;				
 					else
-						force = 1.2f;				
+						multiplier = 1.2f;				
 				}
 				else if(hit.collider.tag == "Neck")
-					force = 0.8f;				
+					multiplier = 0.8f;				
 				else if(hit.collider.tag == "Body")
 				{
 					if(ai.m_type == AIController.PreyType.Stegosaurus || ai.m_type == AIController.PreyType.Stegosaurus_Ad)
-						force = 0.65f;
+						multiplier = 0.65f;
 					else if(ai.m_type == AIController.PreyType.Triceratops || ai.m_type == AIController.PreyType.Triceratops_Ad)
-						force = 0.55f;
+						multiplier = 0.55f;
 					else
-						force = 0.6f;				
+						multiplier = 0.6f;				
 				}
 				else if(hit.collider.tag == "Arm")
 				{
 					if(ai.m_type == AIController.PreyType.Stegosaurus || ai.m_type == AIController.PreyType.Stegosaurus_Ad)
-						force = 0.3f;
+						multiplier = 0.3f;
 					else
-						force = 0.2f;				
+						multiplier = 0.2f;				
 				}
 				else if(hit.collider.tag == "Leg")
 				{
 					if(ai.m_type == AIController.PreyType.Special || ai.m_type == AIController.PreyType.Special_Ad)
-						force = 0.4f;
+						multiplier = 0.4f;
 					else
-						force = 0.3f;				
+						multiplier = 0.3f;				
 				}
 				else if(hit.collider.tag == "Tail")
-					force = 0.14f;				
+					multiplier = 0.14f;				
 				
 				
 				// pass the bullet damage to the AI
-				ai.ApplyDamage(m_player, Damager * force, hit.collider);
+				ai.ApplyDamage(m_player, Damager * multiplier, hit.collider);
 				
 				if(m_SputterPrefab != null)
 					Instantiate(m_SputterPrefab, transform.position, transform.rotation);
@@ -185,11 +185,11 @@ public class vp_Bullet : MonoBehaviour
 				if ((rb = hit.collider.attachedRigidbody) != null && !rb.isKinematic)
 				{
 					// calculate bullet physics impact force
-					Vector3 scale = r.direction * Force;
+					Vector3 force = r.direction * Force;
 
 					// apply bullet force to the rigidbody that was hit
 					// (only if it doesn't have the 'isKinematic' flag set)
-					rb.AddForceAtPosition(scale, hit.point);
+					rb.AddForceAtPosition(force, hit.point);
 				}		
 				
 				// spawn impact prefab if set
