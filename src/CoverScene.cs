@@ -44,7 +44,7 @@ public class CoverScene : SceneManager
 	{
 		// Keeps the display awake while the menu sits idle; timeScale is reset in case an earlier
 		// scene left the game paused or slowed.
-		Screen.sleepTimeout = ( int )SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Time.timeScale = 1.0f;
 		CoverStart();
 	}

@@ -272,7 +272,7 @@ public class HuntingScene : SceneManager {
 			is_Combo = true;
 		}
 
-		SetState (0);
+		SetState (SCENE_HUNTING_LOADING);
 	}
 
 	/// <summary>
@@ -730,18 +730,18 @@ public class HuntingScene : SceneManager {
 				{
 					if(m_Player.isAim())
 					{
-						SetState(2);
+						SetState(SCENE_HUNTING_AIM);
 					}
 					else
 					{
-						SetState(1);
+						SetState(SCENE_HUNTING_NORMAL);
 					}
 				}
 				else
 				{
 					UI_TeachingPanel.SetActiveRecursively(false);
 
-					PlayerInfo.Instance().m_IsTeaching[(int)tComp.GetLesson()] = true;
+					PlayerInfo.Instance().m_IsTeaching[tComp.GetLesson()] = true;
 				}
 			}
 		}
@@ -751,11 +751,11 @@ public class HuntingScene : SceneManager {
 			{
 				if(m_Player.isAim())
 				{
-					SetState(2);
+					SetState(SCENE_HUNTING_AIM);
 				}
 				else
 				{
-					SetState(1);
+					SetState(SCENE_HUNTING_NORMAL);
 				}
 			}
 			else
@@ -763,7 +763,7 @@ public class HuntingScene : SceneManager {
 				UITeaching tComp = UI_TeachingPanel.GetComponentInChildren<UITeaching>();
 				UI_TeachingPanel.SetActiveRecursively(false);
 
-				PlayerInfo.Instance().m_IsTeaching[(int)tComp.GetLesson()] = true;
+				PlayerInfo.Instance().m_IsTeaching[tComp.GetLesson()] = true;
 			}
 		}
 		else if(aCommand == MUIMessage.UICommand.UI_COMMAND_HUNTING_MENU_EXIT)
@@ -953,7 +953,7 @@ public class HuntingScene : SceneManager {
 		// Up to this count plus one creatures can be alive before periodic spawning pauses.
 		m_SpawnCount = 4;
 
-		SetState(1);
+		SetState(SCENE_HUNTING_NORMAL);
 		#endregion
 	}
 
@@ -980,7 +980,7 @@ public class HuntingScene : SceneManager {
 
 		// m_Player does not exist until LoadScene finishes, so nothing below may run during
 		// loading.
-		if (m_State == 0) 
+		if (m_State == SCENE_HUNTING_LOADING) 
 		{
 			return;
 		}

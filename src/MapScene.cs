@@ -103,7 +103,7 @@ public class MapScene : SceneManager
 		m_TweenFrom.transform.Rotate(new Vector3(90.0f,0.0f,180.0f));
 		m_ShopTween = null;
 		
-		SetState(0);
+		SetState(SCENE_MAP_MAP);
 		
 		PlayBackgroundMusic();
 	}
